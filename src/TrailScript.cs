@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class TrailScript : MonoBehaviour {
+	public float lifetime = 4.0f;
+
+	public bool StartScreen;
+
+	void Start () {
+		// Own material copy, so fading one segment leaves the others unchanged.
+		Material tempMaterial = new Material (this.renderer.material);
+		tempMaterial.CopyPropertiesFromMaterial (this.renderer.material);
+		this.renderer.material = tempMaterial;
+	}
+	
+	void Update () {
+		if (StartScreen)
+			return;
+		lifetime -= Time.deltaTime;
+		if (lifetime < 0) {
+			Destroy (this.transform.gameObject);
+		}
+		float temp = Mathf.Min (1.0f, lifetime);
+		Color tempCol= this.renderer.material.color;
+		// Alpha equals remaining lifetime, so the fade starts in the last second.
+		tempCol.a = lifetime;
+		this.renderer.material.color = tempCol;
+	}
+}
