@@ -25,8 +25,8 @@ public class PlayerBlockScript : MonoBehaviour {
 	}
 
 	private void UpdateTrail(){
-		// Drops a segment once the block is more than one unit from the last one.
-		if ((prevTrailPosition - this.transform.position).magnitude > 1.0f) {
+		// Drops a segment once the block is more than DistanceBetweenTrailSegments from the last one.
+		if ((prevTrailPosition - this.transform.position).magnitude > DistanceBetweenTrailSegments) {
 			SpawnTrail ();
 			nrOfSegments++;
 		}

@@ -54,7 +54,7 @@ public class PlayerCursor : MonoBehaviour {
 	}
 
 	void Start () {
-	
+		FindPlayerIndex ();
 	}
 	
 

@@ -21,8 +21,8 @@ public class TrailScript : MonoBehaviour {
 		}
 		float temp = Mathf.Min (1.0f, lifetime);
 		Color tempCol= this.renderer.material.color;
-		// Alpha equals remaining lifetime, so the fade starts in the last second.
-		tempCol.a = lifetime;
+		// Alpha stays 1 until the last second, then falls with the remaining lifetime.
+		tempCol.a = temp;
 		this.renderer.material.color = tempCol;
 	}
 }
