@@ -82,6 +82,7 @@ public static class Program {
 	/// </summary>
 	public static void Load (int level) {
 		GameObject.live.Clear ();
+		Material.live.Clear ();
 		started.Clear ();
 		Application.levelCount = 5;
 		Application.loadedLevel = level;
@@ -132,7 +133,7 @@ public static class Program {
 
 	static void Player (bool startScreen) {
 		GameObject trail = new GameObject ("Trail");
-		trail.AddComponent<Renderer> ().material = new Material (new Color (1, 1, 1, 1));
+		trail.AddComponent<Renderer> ().sharedMaterial = new Material (new Color (1, 1, 1, 1));
 		trail.AddComponent<TrailScript> ();
 		trail.SetActive (false);
 		GameObject player = Place ("Player", 0, 0);

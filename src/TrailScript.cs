@@ -7,9 +7,13 @@ public class TrailScript : MonoBehaviour {
 
 	void Start () {
 		// Own material copy, so fading one segment leaves the others unchanged.
-		Material tempMaterial = new Material (this.renderer.material);
-		tempMaterial.CopyPropertiesFromMaterial (this.renderer.material);
+		Material tempMaterial = new Material (this.renderer.sharedMaterial);
+		tempMaterial.CopyPropertiesFromMaterial (this.renderer.sharedMaterial);
 		this.renderer.material = tempMaterial;
+	}
+
+	void OnDestroy () {
+		Destroy (this.renderer.material);
 	}
 	
 	void Update () {

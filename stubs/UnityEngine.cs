@@ -3,6 +3,7 @@
 // No collisions, no gravity, no drawing.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine {
 	public class Object {
@@ -21,8 +22,19 @@ namespace UnityEngine {
 			return clone;
 		}
 
+		// Destroys a material, or a game object after calling its scripts' OnDestroy.
 		public static void Destroy (Object obj) {
-			GameObject.live.Remove ((GameObject)obj);
+			if (obj is Material) {
+				Material.live.Remove ((Material)obj);
+				return;
+			}
+			GameObject gameObject = (GameObject)obj;
+			GameObject.live.Remove (gameObject);
+			foreach (Component component in gameObject.components) {
+				MethodInfo method = component.GetType ().GetMethod ("OnDestroy", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				if (method != null)
+					method.Invoke (component, null);
+			}
 		}
 	}
 
@@ -97,18 +109,36 @@ namespace UnityEngine {
 	}
 
 	public class Renderer : Component {
-		public Material material;
+		public Material sharedMaterial;
+		bool ownMaterial;
+
+		// The first read copies the shared material for this renderer alone.
+		public Material material {
+			get {
+				if (!ownMaterial)
+					material = new Material (sharedMaterial);
+				return sharedMaterial;
+			}
+			set {
+				sharedMaterial = value;
+				ownMaterial = true;
+			}
+		}
 	}
 
-	public class Material {
+	// Kept in live until destroyed.
+	public class Material : Object {
+		public static List<Material> live = new List<Material> ();
 		public Color color;
 
 		public Material (Color color) {
 			this.color = color;
+			live.Add (this);
 		}
 
 		public Material (Material source) {
 			CopyPropertiesFromMaterial (source);
+			live.Add (this);
 		}
 
 		public void CopyPropertiesFromMaterial (Material source) {

@@ -132,6 +132,8 @@ public class GameTests {
 		Assert.Equal (0.5f, Alpha (segments[0]), 2);
 		Play ("30");
 		Assert.DoesNotContain (segments[0], GameObject.live);
+		// One material to each trail object, the hidden original included; none left behind.
+		Assert.Equal (GameObject.live.FindAll (go => go.name == "Trail").Count, Material.live.Count);
 
 		Program.Load (0);
 		player = (PlayerBlockScript)Find ("Player").GetComponent (typeof (PlayerBlockScript));
