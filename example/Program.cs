@@ -158,7 +158,7 @@ public static class Program {
 			if (textMesh != null)
 				line += " " + textMesh.text;
 			if (renderer != null)
-				line += string.Format (CultureInfo.InvariantCulture, " alpha {0:0.00}", renderer.material.color.a);
+				line += string.Format (CultureInfo.InvariantCulture, " alpha {0:0.00}", renderer.sharedMaterial.color.a);
 			Console.WriteLine (line);
 		}
 	}
