@@ -80,8 +80,8 @@ public class MoveBlock : MonoBehaviour {
 	/// beyond 4 gives 0.
 	/// </summary>
 	private float DistanceFromCursorModifier(){
-		float something = cursorScript.GetDistanceFromCursor (transform.position);
-		float clamped = Mathf.Clamp (something, 1, 4);
+		float distance = cursorScript.GetDistanceFromCursor (transform.position);
+		float clamped = Mathf.Clamp (distance, 1, 4);
 		clamped--;
 		clamped /= 3;
 		clamped = 1 - clamped;
