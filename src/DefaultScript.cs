@@ -38,8 +38,7 @@ public class DefaultScript : MonoBehaviour {
 		prevState = state;
 		state = GamePad.GetState(playerIndex);
 
-		GamePadButtons buttons =  state.Buttons;
-		if(buttons.Back == ButtonState.Pressed){
+		if(state.Buttons.Back == ButtonState.Pressed){
 			// Reload only on the frame Back goes down, not while it is held.
 			if(prevState.Buttons.Back == ButtonState.Released){
 				Application.LoadLevel(Application.loadedLevel);

@@ -61,10 +61,9 @@ public class StartScript : MonoBehaviour {
 	void Update () {
 		prevState = state;
 		state = GamePad.GetState(playerIndex);
-		GamePadButtons buttons = state.Buttons;
 		// A release jumps the timer past 2, so only an A held since the screen opened must wait 2
 		// seconds to start a level.
-		if (buttons.A == ButtonState.Released) {
+		if (state.Buttons.A == ButtonState.Released) {
 			startTimer = 10;
 		}
 		startTimer += Time.deltaTime;
@@ -77,9 +76,7 @@ public class StartScript : MonoBehaviour {
 		}
 
 
-		GamePadThumbSticks thumbSticks = state.ThumbSticks;
-		GamePadThumbSticks.StickValue stickValue = thumbSticks.Left;
-		if (stickValue.X > 0.5) {
+		if (state.ThumbSticks.Left.X > 0.5) {
 			// One step per push; the stick must return inside ±0.5 before the next step.
 			if (!thumbPressed){
 				SetLevel(level+1);
