@@ -23,10 +23,9 @@ public class TrailScript : MonoBehaviour {
 		if (lifetime < 0) {
 			Destroy (this.transform.gameObject);
 		}
-		float temp = Mathf.Min (1.0f, lifetime);
 		Color tempCol= this.renderer.material.color;
 		// Alpha stays 1 until the last second, then falls with the remaining lifetime.
-		tempCol.a = temp;
+		tempCol.a = Mathf.Min (1.0f, lifetime);
 		this.renderer.material.color = tempCol;
 	}
 }
